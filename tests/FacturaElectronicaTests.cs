@@ -54,7 +54,7 @@ public class Invoice : facturaelectronica_bc
 			Assert.Equal(("A", 1001L, "Comercial Sur SA", "Repuestos", 1220.50m, new DateTime(2026, 1, 4), true),
 				(bc.A5FEIDDocSerie, bc.A6FEIDDocNro, bc.A15FEEMIRznSoc, bc.A17FEEMIGiroEmis, bc.A48FETOTMntTotal, bc.A7FEIDDocFchEmis, bc.A513FEFacturaEnUso));
 			Assert.Equal((false, true), (bc.n17FEEMIGiroEmis, bc.n16FEEMINomComercial));
-			Assert.Equal(("qr1001", "png", "pdf", "factura1001"), (bc.A314FEQRImage_Filetype, bc.A314FEQRImage_Filename, bc.A420FEPDF_Filetype, bc.A420FEPDF_Filename));
+			Assert.Equal(("png", "qr1001", "pdf", "factura1001"), (bc.A314FEQRImage_Filetype, bc.A314FEQRImage_Filename, bc.A420FEPDF_Filetype, bc.A420FEPDF_Filename));
 			bc.LoadKey(new Object[] {1, Alta, 2});
 			Assert.Equal(("B", 1002L, "", true, ""), (bc.A5FEIDDocSerie, bc.A6FEIDDocNro, bc.A17FEEMIGiroEmis, bc.n17FEEMIGiroEmis, bc.A420FEPDF_Filename));
 		}
@@ -74,9 +74,9 @@ public class Invoice : facturaelectronica_bc
 		public void ScanKey_finds_the_stored_invoice_then_no_more()
 		{
 			Invoice bc = Open();
-			bc.Key(2);
+			bc.Key(1);
 			bc.ScanKeyStart0173();
-			Assert.Equal(1, bc.RcdFound73);
+			Assert.Equal((1, "png", "qr1001"), (bc.RcdFound73, bc.A314FEQRImage_Filetype, bc.A314FEQRImage_Filename));
 			bc.ScanKeyNext0173();
 			Assert.Equal(0, bc.RcdFound73);
 		}
